@@ -1,0 +1,63 @@
+using System;
+using System.Runtime.Serialization;
+using System.Security.Permissions;
+
+namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
+{
+	/// <summary>
+	/// This exception type is thrown when the adapter encounters errors configuring the adapter or sending requests.
+	/// </summary>
+	internal class FTP_FTPS_SFTPAdapterException : ApplicationException 
+	{
+		/// <summary>
+		/// Generic error message shown when the adapter encounters an unexpected error.
+		/// </summary>
+		public static string UnhandledTransmit_Error = "The FTP_FTPS_SFTP Adapter encounted an error transmitting a batch of messages.";
+
+		/// <summary>
+		/// Default constructor implementation
+		/// </summary>
+		public FTP_FTPS_SFTPAdapterException()
+			: base()
+		{
+		}
+
+		/// <summary>
+		/// Initializing constructor implementation
+		/// </summary>
+		/// <param name="msg">Exception Message</param>
+		public FTP_FTPS_SFTPAdapterException(string msg)
+			: base(msg)
+		{
+		}
+
+		/// <summary>
+		/// Initializing constructor implementation
+		/// </summary>
+		/// <param name="inner">Inner Exception</param>
+		public FTP_FTPS_SFTPAdapterException(Exception inner)
+			: base(string.Empty, inner)
+		{
+		}
+
+		/// <summary>
+		/// Initializing constructor implementation
+		/// </summary>
+		/// <param name="msg">Exception Message</param>
+		/// <param name="e">Inner Exception</param>
+		public FTP_FTPS_SFTPAdapterException(string msg, Exception e)
+			: base(msg, e)
+		{
+		}
+	
+		/// <summary>
+		/// Default SerializationInfo constructor implemetation
+		/// </summary>
+		/// <param name="info">Serialization information</param>
+		/// <param name="context">Streaming context </param>
+		protected FTP_FTPS_SFTPAdapterException(SerializationInfo info, StreamingContext context) 
+			: base( info, context ) 
+		{
+		}
+	} // class FTP_FTPS_SFTPAdapterException
+}

@@ -1,0 +1,72 @@
+using DidiSoft.Pgp;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Microsoft.BizTalk.Message.Interop;
+using Microsoft.BizTalk.Streaming;
+using DidiSoft.Pgp.Inspect;
+
+
+namespace PGP_Pipeline_Component
+{
+    class DecryptClass
+    {
+        public static Stream VerifyAndDecrypt(Stream strm_BizTalkMsg, String str_PrivateKey, String str_PrivateKeyPassword, String str_PublicKey)
+        {
+            
+            PGPLib pgp = new PGPLib();
+            PGPInspectLib inspector = new PGPInspectLib();
+            Stream strm = strm_BizTalkMsg;
+            MemoryStream decStrm;
+            String decAttribs = String.Empty;
+
+            using (strm)
+            {
+                decStrm = new MemoryStream();
+
+                if (inspector.IsSignedOnly(strm))
+                {
+                    Boolean signVerificationResult = false;
+                    using (Stream verif = File.OpenRead(str_PublicKey))
+                    {
+                        // Verify the signature first (from the original message) to extract the originally signed content. 
+                        // The signed content (decStrm) is needed in order to allow hash verification of the orinal (processed)  message.
+                        strm.Seek(0, SeekOrigin.Begin);
+                        signVerificationResult = pgp.VerifyStream(strm, verif, decStrm);
+                    }
+                    
+                    MemoryStream prec = new MemoryStream();
+
+                    using (Stream priv = File.OpenRead(str_PrivateKey))
+                    {
+                        strm.Seek(0, SeekOrigin.Begin);
+                        // Decrypt the already verified content. 
+                        pgp.DecryptStream(new MemoryStream(decStrm.ToArray()), priv, str_PrivateKeyPassword, prec);
+                    }
+
+                    if (signVerificationResult == true)
+                    {
+                        return prec;
+                    }
+                    else
+                    {
+                        EventLog.WriteEntry("PGP Pipeline Component", "Signature was not valid");
+                        return null;
+                    }
+                }
+                else
+                {
+                    MemoryStream prec = new MemoryStream();
+                    using (Stream priv = File.OpenRead(str_PrivateKey))
+                    {
+                        strm.Seek(0, SeekOrigin.Begin);
+                        pgp.DecryptStream(strm, priv, str_PrivateKeyPassword, prec);
+                        return prec;
+                    }
+                }   
+            }
+        }
+    }
+}

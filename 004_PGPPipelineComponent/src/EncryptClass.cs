@@ -1,0 +1,38 @@
+using DidiSoft.Pgp;
+using System;
+using Microsoft.BizTalk.Message.Interop;
+using System.IO;
+using System.IO.Compression;
+using Microsoft.BizTalk.Streaming;
+using System.Linq;
+
+namespace PGP_Pipeline_Component {
+    class EncryptClass {
+        public static MemoryStream EncryptStream(Stream strm_BizTalkMsg, String str_PublicKey,
+            Boolean bool_ASCIIArmorFlag, Boolean bool_IntegrityCheckFlag) {
+            PGPLib pgp = new PGPLib();
+            Stream pub = File.OpenRead(str_PublicKey);
+            Stream strm = strm_BizTalkMsg;
+            MemoryStream encStrm = new MemoryStream();
+
+            pgp.EncryptStream(strm, pub, encStrm, bool_ASCIIArmorFlag, bool_IntegrityCheckFlag);
+
+            return encStrm;
+        }
+        public static Stream SignAndEncryptStream(Stream strm_BizTalkMsg, String str_PublicKey, String str_PrivateKey, String str_PassPhrase,
+            Boolean bool_ASCIIArmorFlag, Boolean bool_IntegrityCheckFlag) {
+            PGPLib pgp = new PGPLib();
+            Stream pub = File.OpenRead(str_PublicKey);
+            Stream key = File.OpenRead(str_PrivateKey);
+            Stream strm = strm_BizTalkMsg;
+
+            string filename = "INPUT.txt";
+            MemoryStream output = new MemoryStream();
+            pgp.SignAndEncryptStream(strm, filename, key, str_PassPhrase, pub, output, bool_ASCIIArmorFlag, bool_IntegrityCheckFlag);
+
+            // reset the stream Position
+            output = new MemoryStream(output.ToArray());
+            return output;
+        }
+    }
+}
