@@ -1,6 +1,267 @@
 namespace FTP_FTPS_SFTP_DynamicTransport {
     
     
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("FTPType", "http://tempuri.org/XMLSchema.xsd", "string", "System.String")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("fc33ad14-eba6-4143-a02d-927e605149c7")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class FTPType : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("FTPType", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(string);
+            }
+        }
+
+        private static string PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("Hostname", "http://tempuri.org/XMLSchema.xsd", "string", "System.String")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("7ba4432e-adf9-43bc-904f-06f0028765bb")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class Hostname : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("Hostname", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(string);
+            }
+        }
+
+        private static string PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("Account", "http://tempuri.org/XMLSchema.xsd", "string", "System.String")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("fc74d5f9-b536-4e6c-9eac-abb959502e78")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class Account : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("Account", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(string);
+            }
+        }
+
+        private static string PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("Port", "http://tempuri.org/XMLSchema.xsd", "int", "System.Int32")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("a946ac19-99ce-4241-8617-391bb7658530")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class Port : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("Port", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(int);
+            }
+        }
+
+        private static int PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("ConnectTimeout", "http://tempuri.org/XMLSchema.xsd", "int", "System.Int32")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("254daa37-0759-4213-9509-ba18e9c6c401")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class ConnectTimeout : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("ConnectTimeout", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(int);
+            }
+        }
+
+        private static int PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("Username", "http://tempuri.org/XMLSchema.xsd", "string", "System.String")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("5be07ff8-c62e-45be-8157-3ae7e182cb31")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class Username : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("Username", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(string);
+            }
+        }
+
+        private static string PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("Password", "http://tempuri.org/XMLSchema.xsd", "string", "System.String")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("551556a4-716e-47ff-8e0f-8a2ada4a816e")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class Password : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("Password", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(string);
+            }
+        }
+
+        private static string PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("FTPMode", "http://tempuri.org/XMLSchema.xsd", "string", "System.String")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("e11ee17f-5c32-4986-b484-cc31b2ada182")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class FTPMode : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("FTPMode", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(string);
+            }
+        }
+
+        private static string PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
+    [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("LogFTPSession", "http://tempuri.org/XMLSchema.xsd", "string", "System.String")]
+    [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("2c5ebc8f-d2f1-4f1c-b485-e2f5e93fac05")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [System.Serializable()]
+    public sealed class LogFTPSession : Microsoft.XLANGs.BaseTypes.MessageContextPropertyBase {
+        
+        [System.NonSerialized()]
+        private static System.Xml.XmlQualifiedName _QName = new System.Xml.XmlQualifiedName("LogFTPSession", "http://tempuri.org/XMLSchema.xsd");
+
+        public override System.Xml.XmlQualifiedName Name {
+            get {
+                return _QName;
+            }
+        }
+
+        public override System.Type Type {
+            get {
+                return typeof(string);
+            }
+        }
+
+        private static string PropertyValueType {
+            get {
+                throw new System.NotSupportedException();
+            }
+        }
+    }
+
     [Microsoft.XLANGs.BaseTypes.PropertyTypeAttribute("RemoteDirectory", "http://tempuri.org/XMLSchema.xsd", "string", "System.String")]
     [Microsoft.XLANGs.BaseTypes.PropertyGuidAttribute("d6b6afbc-86fe-4346-bb47-f4996f5ca01f")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.BizTalk.Schema.Compiler", "3.0.1.0")]

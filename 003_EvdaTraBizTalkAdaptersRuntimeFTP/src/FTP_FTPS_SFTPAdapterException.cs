@@ -2,12 +2,12 @@ using System;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 
-namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
+namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPExceptions
 {
 	/// <summary>
 	/// This exception type is thrown when the adapter encounters errors configuring the adapter or sending requests.
 	/// </summary>
-	internal class FTP_FTPS_SFTPAdapterException : ApplicationException 
+	internal class FTP_FTPS_SFTPException : ApplicationException 
 	{
 		/// <summary>
 		/// Generic error message shown when the adapter encounters an unexpected error.
@@ -17,7 +17,7 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 		/// <summary>
 		/// Default constructor implementation
 		/// </summary>
-		public FTP_FTPS_SFTPAdapterException()
+		public FTP_FTPS_SFTPException()
 			: base()
 		{
 		}
@@ -26,7 +26,7 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 		/// Initializing constructor implementation
 		/// </summary>
 		/// <param name="msg">Exception Message</param>
-		public FTP_FTPS_SFTPAdapterException(string msg)
+		public FTP_FTPS_SFTPException(string msg)
 			: base(msg)
 		{
 		}
@@ -35,7 +35,7 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 		/// Initializing constructor implementation
 		/// </summary>
 		/// <param name="inner">Inner Exception</param>
-		public FTP_FTPS_SFTPAdapterException(Exception inner)
+		public FTP_FTPS_SFTPException(Exception inner)
 			: base(string.Empty, inner)
 		{
 		}
@@ -45,7 +45,7 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 		/// </summary>
 		/// <param name="msg">Exception Message</param>
 		/// <param name="e">Inner Exception</param>
-		public FTP_FTPS_SFTPAdapterException(string msg, Exception e)
+		public FTP_FTPS_SFTPException(string msg, Exception e)
 			: base(msg, e)
 		{
 		}
@@ -55,9 +55,9 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 		/// </summary>
 		/// <param name="info">Serialization information</param>
 		/// <param name="context">Streaming context </param>
-		protected FTP_FTPS_SFTPAdapterException(SerializationInfo info, StreamingContext context) 
+		protected FTP_FTPS_SFTPException(SerializationInfo info, StreamingContext context) 
 			: base( info, context ) 
 		{
 		}
-	} // class FTP_FTPS_SFTPAdapterException
+	} // class FTP_FTPS_SFTPException
 }

@@ -306,10 +306,10 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 
 
 
-					// Default file access is "readOnly" unless another access has been configured.
+					// Default file access is "writeOnly" unless another access has been configured.
 					string accessE;
-					accessE = "readOnly";
-					// An empty SSHFileAccess keeps "readOnly"; any non-empty value is passed to
+					accessE = "writeOnly";
+					// An empty SSHFileAccess keeps "writeOnly"; any non-empty value is passed to
 					// OpenFile unchanged.
 					if (transmitConfig.SSHFileAccess.Length > 0)
 					{
@@ -321,8 +321,8 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 					if (transmitConfig.SSHCreateDisposition != "createTruncate" | transmitConfig.SSHCreateDispositionAdditional.Length > 0)
 					{
 						// We need to create a string that looks like this:
-						// Create Disposition, Create Disposition Addition, i.e: "createTruncate,push"
-						ntrunc = (transmitConfig.SSHCreateDisposition + "," + transmitConfig.SSHCreateDispositionAdditional.Replace(" ", "")).TrimEnd(',');
+						// Create Disposition, Create Disposition Addition, i.e: "createTruncate,push"; an empty Create Disposition keeps "createTruncate".
+						ntrunc = ((transmitConfig.SSHCreateDisposition.Length > 0 ? transmitConfig.SSHCreateDisposition : ntrunc) + "," + transmitConfig.SSHCreateDispositionAdditional.Replace(" ", "")).TrimEnd(',');
 					}
 
 					// This traces the server's resolved home directory, to help set

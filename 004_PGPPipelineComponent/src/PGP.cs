@@ -262,6 +262,7 @@ namespace PGP_Pipeline_Component
             ArrayList strList = new ArrayList();
             switch (Operation.ToUpper())
             {
+                case "SIGN AND ENCRYPT":
                 case "ENCRYPT":
                     if (0 == PublicKeyFile.Length)
                     {
