@@ -122,7 +122,8 @@ namespace Tests
 			Assert.Equal("signed only", Encoding.UTF8.GetString(Body(decrypted)));
 			Assert.Equal("inner.txt", Name(decrypted));
 
-			Assert.ThrowsAny<Exception>(() => Execute("Decrypt", File.ReadAllBytes(plain + ".bad"), "inner.txt.gpg"));
+			// The component logs "Signature was not valid" and hands on no body.
+			Assert.Throws<NullReferenceException>(() => Execute("Decrypt", File.ReadAllBytes(plain + ".bad"), "inner.txt.gpg"));
 		}
 
 		[Fact]

@@ -117,6 +117,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SSOAffiliate_ReplacesTheConfiguredCredentials()
+		{
+			string store = Path.Combine(servers.Root, "sso.txt");
+			File.WriteAllText(store, "FtpAffiliate=" + LoopbackServers.FtpUser + ":" + LoopbackServers.FtpPassword + "\n");
+			Environment.SetEnvironmentVariable("SSO_CREDENTIALS_FILE", store);
+
+			var sent = Send(servers.AdapterConfig(("Username", "nobody"), ("Password", "wrong"), ("SSOAffiliate", "FtpAffiliate")));
+			Assert.Null(sent.failure);
+			Assert.True(File.Exists(servers.FtpRoot + "/out/" + sent.message.MessageID + ".txt"));
+			AssertFailed(Send(servers.AdapterConfig(("SSOAffiliate", "Unknown"))).failure, "Unable to Connect to server");
+		}
+
+		[Fact]
 		public void Sftp_SendsStraightIntoRemoteDirectory_WithPasswordAndDefaults()
 		{
 			var sent = Send(servers.SftpConfig(("RemoteFileName", "sftp-%MessageID%.txt")), "over sftp");

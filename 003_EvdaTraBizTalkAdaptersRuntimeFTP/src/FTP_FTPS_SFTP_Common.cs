@@ -103,11 +103,7 @@ namespace FTP_FTPS_SFTP_Common_Utilities
 				}
 
 				bool connected = certificateSet && ftp.Connect();
-				TraceFTP(traceMode, tracePathAndFileName, connected
-					? "Connected to server: " + hostname + ":" + port + ", remote directory: " + remoteDirectory
-					: "Unable to connect to server: " + hostname + ":" + port + "\r\n" + ftp.LastErrorText,
-					connected ? EventLogEntryType.Information : EventLogEntryType.Error);
-				return connected;
+				return TraceConnection(traceMode, tracePathAndFileName, connected, hostname, port, remoteDirectory, ftp.LastErrorText);
 			}
 			catch (Exception ex)
 			{
@@ -157,17 +153,23 @@ namespace FTP_FTPS_SFTP_Common_Utilities
 					&& (string.IsNullOrEmpty(sshPrivateKeyPathAndFileName)
 						? sftp.AuthenticatePw(username, password)
 						: sftp.AuthenticatePk(username, sshPrivateKeyPathAndFileName, sshPrivateKeyPassphrase));
-				TraceFTP(traceMode, tracePathAndFileName, connected
-					? "Connected to server: " + hostname + ":" + port + ", remote directory: " + remoteDirectory
-					: "Unable to connect to server: " + hostname + ":" + port + "\r\n" + sftp.LastErrorText,
-					connected ? EventLogEntryType.Information : EventLogEntryType.Error);
-				return connected;
+				return TraceConnection(traceMode, tracePathAndFileName, connected, hostname, port, remoteDirectory, sftp.LastErrorText);
 			}
 			catch (Exception ex)
 			{
 				TraceFTP(traceMode, tracePathAndFileName, "Unable to connect to server: " + hostname + "\r\n" + ex.Message, EventLogEntryType.Error);
 				return false;
 			}
+		}
+
+		static bool TraceConnection(string traceMode, string tracePathAndFileName, bool connected, string hostname, int port,
+			string remoteDirectory, string lastErrorText)
+		{
+			TraceFTP(traceMode, tracePathAndFileName, connected
+				? "Connected to server: " + hostname + ":" + port + ", remote directory: " + remoteDirectory
+				: "Unable to connect to server: " + hostname + ":" + port + "\r\n" + lastErrorText,
+				connected ? EventLogEntryType.Information : EventLogEntryType.Error);
+			return connected;
 		}
 
 		// When an SSO affiliate application is named, its credentials replace the configured ones.
