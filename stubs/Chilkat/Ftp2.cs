@@ -183,6 +183,15 @@ namespace Chilkat
 			return Try(() => { if (IsConnected) client.Disconnect(); });
 		}
 
+		/// <summary>The message of an exception and of each inner one, a line each.</summary>
+		internal static string Reason(Exception e)
+		{
+			string reason = e.Message;
+			for (Exception inner = e.InnerException; inner != null; inner = inner.InnerException)
+				reason += "\r\n" + inner.Message;
+			return reason;
+		}
+
 		// Runs an operation; a failure is kept in LastErrorText and answers false.
 		bool Try(Action operation)
 		{
@@ -193,9 +202,7 @@ namespace Chilkat
 			}
 			catch (Exception e)
 			{
-				string reason = e.Message;
-				for (Exception inner = e.InnerException; inner != null; inner = inner.InnerException)
-					reason += "\r\n" + inner.Message;
+				string reason = Reason(e);
 				LastErrorText = certificateError + reason;
 				if (KeepSessionLog)
 					sessionLog.AppendLine("Error: " + reason);

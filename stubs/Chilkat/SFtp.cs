@@ -177,10 +177,7 @@ namespace Chilkat
 			}
 			catch (Exception e)
 			{
-				string reason = e.Message;
-				for (Exception inner = e.InnerException; inner != null; inner = inner.InnerException)
-					reason += "\r\n" + inner.Message;
-				LastErrorText = step + ": " + reason;
+				LastErrorText = step + ": " + Ftp2.Reason(e);
 				Log(LastErrorText);
 				return false;
 			}
