@@ -148,6 +148,9 @@ namespace Tests
 			Assert.Null(sent.failure);
 			Assert.Equal("with key", File.ReadAllText(servers.SftpRoot + "/out/key-" + sent.message.MessageID + ".txt"));
 			Assert.Empty(Directory.GetFiles(servers.SftpRoot + "/temp"));
+
+			var unmoved = Send(servers.SftpConfig(("TempRemoteDirectory", servers.SftpRoot + "/temp"), ("RemoteDirectory", servers.SftpRoot + "/missing")));
+			AssertFailed(unmoved.failure, "not able to move file from: " + servers.SftpRoot + "/temp/");
 		}
 
 		[Fact]

@@ -534,8 +534,8 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 			// second boundary passes between the calls.
 			destUri = destUri.Replace("%datetime%",DateTime.Now.ToString("yyyy-MM-ddTHHmmss"));
 			destUri = destUri.Replace("%datetime_bts2000%",DateTime.Now.ToString("yyyyMMddHHmmsss"));
-			destUri = destUri.Replace("%time%",DateTime.Now.ToString("hhmmss"));
-			destUri = destUri.Replace("%time.tz%",DateTime.Now.ToString("hhmmsszz"));
+			destUri = destUri.Replace("%time%",DateTime.Now.ToString("HHmmss"));
+			destUri = destUri.Replace("%time.tz%",DateTime.Now.ToString("HHmmsszz"));
 			return destUri;
 		}
 

@@ -359,13 +359,14 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 
 						// Move the file from the Temp directory to the Published directory
 						success = sftp.RenameFileOrDir(tempFolder + sendFileName, publishFolder + sendFileName);
-						// A failed rename is only traced as an error and does not throw. The
-						// message then completes normally, with the file left in the temp folder.
+						// A failed rename is traced as an error and throws, so the message is not
+						// reported as sent while the file stays in the temp folder.
 						if(!(success))
 						{
 							FTP_FTPS_SFTP_Common.TraceFTP(transmitConfig.FTPTraceMode, transmitConfig.FTPTracePathAndFileName,
 								"FTP_FTPS_SFTP Adapter not able to move file from: " + tempFolder + sendFileName + " to: " + publishFolder + sendFileName + "\r\n--------------------\r\n" + sftp.LastErrorText,
 								System.Diagnostics.EventLogEntryType.Error);
+							throw new FTP_FTPS_SFTPExceptions.FTP_FTPS_SFTPException("FTP_FTPS_SFTP Adapter not able to move file from: " + tempFolder + sendFileName + " to: " + publishFolder + sendFileName + "\r\n--------------------\r\n" + sftp.LastErrorText);
 						}
 						else
 						{
