@@ -79,6 +79,7 @@ namespace Tests
 			IBaseMessage encrypted = Execute("Encrypt", Encoding.UTF8.GetBytes("for gpg"), "/in/order.xml");
 
 			Assert.Equal("order.xml.PGP", Name(encrypted));
+			File.Open(Gpg.Key("public.asc"), FileMode.Open, FileAccess.Read, FileShare.None).Dispose();
 			Assert.StartsWith("-----BEGIN PGP MESSAGE-----", Encoding.ASCII.GetString(Body(encrypted)));
 			var decrypted = gpg.Exec("--passphrase " + Gpg.Passphrase + " -d " + Write("order.xml.PGP", Body(encrypted)));
 			Assert.Equal(0, decrypted.code);
@@ -102,6 +103,8 @@ namespace Tests
 		{
 			IBaseMessage signed = Execute("Sign and Encrypt", Encoding.UTF8.GetBytes("signed"), "/in/s.txt");
 			byte[] body = Body(signed);
+			foreach (string key in new[] { "public.asc", "private.asc" })
+				File.Open(Gpg.Key(key), FileMode.Open, FileAccess.Read, FileShare.None).Dispose();
 
 			var checkedByGpg = gpg.Exec("--passphrase " + Gpg.Passphrase + " -d " + Write("s.txt.PGP", body));
 			Assert.Contains("Good signature from \"PGP Test", checkedByGpg.output);
@@ -122,8 +125,8 @@ namespace Tests
 			Assert.Equal("signed only", Encoding.UTF8.GetString(Body(decrypted)));
 			Assert.Equal("inner.txt", Name(decrypted));
 
-			// The component logs "Signature was not valid" and hands on no body.
-			Assert.Throws<NullReferenceException>(() => Execute("Decrypt", File.ReadAllBytes(plain + ".bad"), "inner.txt.gpg"));
+			var badSignature = Assert.ThrowsAny<Exception>(() => Execute("Decrypt", File.ReadAllBytes(plain + ".bad"), "inner.txt.gpg"));
+			Assert.Equal("Signature was not valid", badSignature.Message);
 		}
 
 		[Fact]

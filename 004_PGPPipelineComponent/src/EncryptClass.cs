@@ -11,7 +11,7 @@ namespace PGP_Pipeline_Component {
         public static MemoryStream EncryptStream(Stream strm_BizTalkMsg, String str_PublicKey,
             Boolean bool_ASCIIArmorFlag, Boolean bool_IntegrityCheckFlag) {
             PGPLib pgp = new PGPLib();
-            Stream pub = File.OpenRead(str_PublicKey);
+            using Stream pub = File.OpenRead(str_PublicKey);
             Stream strm = strm_BizTalkMsg;
             MemoryStream encStrm = new MemoryStream();
 
@@ -22,8 +22,8 @@ namespace PGP_Pipeline_Component {
         public static Stream SignAndEncryptStream(Stream strm_BizTalkMsg, String str_PublicKey, String str_PrivateKey, String str_PassPhrase,
             Boolean bool_ASCIIArmorFlag, Boolean bool_IntegrityCheckFlag) {
             PGPLib pgp = new PGPLib();
-            Stream pub = File.OpenRead(str_PublicKey);
-            Stream key = File.OpenRead(str_PrivateKey);
+            using Stream pub = File.OpenRead(str_PublicKey);
+            using Stream key = File.OpenRead(str_PrivateKey);
             Stream strm = strm_BizTalkMsg;
 
             string filename = "INPUT.txt";

@@ -260,11 +260,11 @@ namespace PGP_Pipeline_Component
         {
 
             ArrayList strList = new ArrayList();
-            switch (Operation.ToUpper())
+            switch ((Operation ?? "").ToUpper())
             {
                 case "SIGN AND ENCRYPT":
                 case "ENCRYPT":
-                    if (0 == PublicKeyFile.Length)
+                    if (string.IsNullOrEmpty(PublicKeyFile))
                     {
                         strList.Add("Public Key File is required for encryption.");
                     }
@@ -280,7 +280,7 @@ namespace PGP_Pipeline_Component
 
                     break;
                 case "DECRYPT":
-                    if (0 == PrivateKeyFile.Length)
+                    if (string.IsNullOrEmpty(PrivateKeyFile))
                     {
                         strList.Add("Private Key File is required for decryption.");
                     }
@@ -288,7 +288,7 @@ namespace PGP_Pipeline_Component
                     {
                         strList.Add("Private Key File could not be found: " + PrivateKeyFile);
                     }
-                    if (0 == Passphrase.Length)
+                    if (string.IsNullOrEmpty(Passphrase))
                     {
                         strList.Add("Passphrase is required for decryption.");
                     }
@@ -312,12 +312,12 @@ namespace PGP_Pipeline_Component
 
             Debug.WriteLine("Begin Execute method for PGP pipeline component.");
             IBaseMessagePart bodyPart = pInMsg.BodyPart;
-            Stream strm = BizTalkSeekableStream.GetSafeDataStream(bodyPart);
-            strm.Seek(0, SeekOrigin.Begin);
             IBaseMessageContext context = pInMsg.Context;
             string originalFileName = "";
             if (bodyPart != null)
             {
+                Stream strm = BizTalkSeekableStream.GetSafeDataStream(bodyPart);
+                strm.Seek(0, SeekOrigin.Begin);
                 try
                 {
                     originalFileName = context.Read("ReceivedFileName", "http://schemas.microsoft.com/BizTalk/2003/file-properties").ToString();
@@ -332,7 +332,7 @@ namespace PGP_Pipeline_Component
                     }
 
 
-                    switch (Operation.ToUpper())
+                    switch ((Operation ?? "").ToUpper())
                     {
                         case "ENCRYPT":
                             MemoryStream encStrm = EncryptClass.EncryptStream(strm, PublicKeyFile, ASCIIArmorFlag, IntegrityCheckFlag);
@@ -355,6 +355,8 @@ namespace PGP_Pipeline_Component
                         case "DECRYPT":
 
                             Stream decStrm = DecryptClass.VerifyAndDecrypt(strm, PrivateKeyFile, Passphrase, PublicKeyFile);
+                            if (decStrm == null)
+                                throw new Exception("Signature was not valid");
                             decStrm.Seek(0, SeekOrigin.Begin);
                             bodyPart.Data = decStrm;
                             // track the new message stream for disposal
