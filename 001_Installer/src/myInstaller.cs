@@ -35,7 +35,7 @@ namespace Installer
                 sPath = sPath.Replace("Installer.dll", "") + "FTP_FTPS_SFTP.reg";
 
                 // The /s switch imports the file silently, without a confirmation prompt.
-                Process regeditProcess = System.Diagnostics.Process.Start("regedit.exe", "/s \"" + sPath + "\"");
+                using Process regeditProcess = System.Diagnostics.Process.Start("regedit.exe", "/s \"" + sPath + "\"");
                 regeditProcess.Exited += new EventHandler(regeditProcess_Exited);
                 // Waits up to 100 seconds; on timeout, registration still goes ahead.
                 regeditProcess.WaitForExit(100000);                
@@ -44,10 +44,10 @@ namespace Installer
                 // CreateOnly makes Put fail if an adapter with this Name already exists.
                 options.Type = PutType.CreateOnly;
 
-                ManagementClass adapterClass =
+                using ManagementClass adapterClass =
                     new ManagementClass("root\\MicrosoftBizTalkServer", "MSBTS_AdapterSetting", null);
 
-                ManagementObject newAdapter = adapterClass.CreateInstance();
+                using ManagementObject newAdapter = adapterClass.CreateInstance();
                 newAdapter["Name"] = strAdapterName;
                 newAdapter["Comment"] = strAdapterComment;
                 newAdapter["MgmtCLSID"] = strAdapterMgmtCLSID;

@@ -22,7 +22,7 @@ namespace System.Management
 		public ManagementException(string message) : base(message) { }
 	}
 
-	public class ManagementClass
+	public class ManagementClass : System.ComponentModel.Component
 	{
 		readonly string folder;
 
@@ -37,7 +37,7 @@ namespace System.Management
 		public ManagementObject CreateInstance() { return new ManagementObject(folder); }
 	}
 
-	public class ManagementObject
+	public class ManagementObject : System.ComponentModel.Component
 	{
 		readonly string folder;
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
