@@ -18,7 +18,7 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 	{
 
 		// Protocol name (schema) to use for all FTP/FTPS/SFTP URIs used as destinations
-	  private static string protocolAlias = (string)"FTP_FTPS_SFTP://";
+	  private static string protocolAlias = "FTP_FTPS_SFTP://";
 	  // Max number of files to transmit in a batch if the adapter is used a request-response port
 	  private static int batchSize = 50;
 
@@ -91,7 +91,7 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 			{
 				optionDOM = new XmlDocument();
 				optionDOM.LoadXml((string)message.Context.Read("AdapterConfig", propertyNamespace));
-				ReadLocationConfigurationFromAdapaterConfig( optionDOM );
+				ReadLocationConfigurationFromAdapterConfig( optionDOM );
 			} 
 			else 
 			{
@@ -348,7 +348,7 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 		/// <param name="configDOM">
 		/// Adapter configuration
 		/// </param>	
-		public void ReadLocationConfigurationFromAdapaterConfig(XmlDocument configDOM) 
+		public void ReadLocationConfigurationFromAdapterConfig(XmlDocument configDOM) 
 		{
 			// Absent optional values get String.Empty here. The message-context path supplies
 			// values such as "Passive", "Binary" or "No Proxy" instead, so callers see different
@@ -458,10 +458,9 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
         /// </summary>
         public void UpdateUriForDynamicSend()
         {
-            if (false != uri.StartsWith(protocolAlias, StringComparison.OrdinalIgnoreCase))
+            if (uri.StartsWith(protocolAlias, StringComparison.OrdinalIgnoreCase))
             {
-                string updatedUri = uri.Substring(protocolAlias.Length);
-                uri=updatedUri;
+                uri = uri.Substring(protocolAlias.Length);
             }
         }
 

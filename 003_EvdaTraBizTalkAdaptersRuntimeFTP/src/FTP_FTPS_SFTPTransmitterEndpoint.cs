@@ -307,22 +307,22 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 
 
 					// Default file access is "writeOnly" unless another access has been configured.
-					string accessE;
-					accessE = "writeOnly";
+					string fileAccess;
+					fileAccess = "writeOnly";
 					// An empty SSHFileAccess keeps "writeOnly"; any non-empty value is passed to
 					// OpenFile unchanged.
 					if (transmitConfig.SSHFileAccess.Length > 0)
 					{
-						accessE = transmitConfig.SSHFileAccess;
+						fileAccess = transmitConfig.SSHFileAccess;
 					}
 					// Set the default create disposition to "createTruncate".
-					string ntrunc = "createTruncate";
+					string createDisposition = "createTruncate";
 					// Unless we are using dynamic Create Disposition check to see if additional values have been supplied..
 					if (transmitConfig.SSHCreateDisposition != "createTruncate" | transmitConfig.SSHCreateDispositionAdditional.Length > 0)
 					{
 						// We need to create a string that looks like this:
 						// Create Disposition, Create Disposition Addition, i.e: "createTruncate,push"; an empty Create Disposition keeps "createTruncate".
-						ntrunc = ((transmitConfig.SSHCreateDisposition.Length > 0 ? transmitConfig.SSHCreateDisposition : ntrunc) + "," + transmitConfig.SSHCreateDispositionAdditional.Replace(" ", "")).TrimEnd(',');
+						createDisposition = ((transmitConfig.SSHCreateDisposition.Length > 0 ? transmitConfig.SSHCreateDisposition : createDisposition) + "," + transmitConfig.SSHCreateDispositionAdditional.Replace(" ", "")).TrimEnd(',');
 					}
 
 					// This traces the server's resolved home directory, to help set
@@ -336,8 +336,8 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 					{
 						string handle;
 						// The temp upload always uses "createTruncate" and ignores the composed
-						// disposition in ntrunc, which is used only for direct publishing.
-						handle = sftp.OpenFile(tempFolder + sendFileName, accessE,
+						// createDisposition, which is used only for direct publishing.
+						handle = sftp.OpenFile(tempFolder + sendFileName, fileAccess,
 							// Only use "createTruncate" or "createNew".
 							"createTruncate");
 
@@ -380,7 +380,7 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
 						string handle;
 						// Direct publishing uses the composed create disposition, so values such
 						// as "createTruncate,push" apply only here.
-						handle = sftp.OpenFile(publishFolder + sendFileName, accessE, ntrunc);
+						handle = sftp.OpenFile(publishFolder + sendFileName, fileAccess, createDisposition);
 
 						success = sftp.WriteFileBytes(handle,outdata);
 						if(!(success))
