@@ -73,19 +73,14 @@ namespace EvdaTra.BizTalk.Adapters.Runtime.FTP_FTPS_SFTPTransmitter
             return new FTP_FTPS_SFTPTransmitAdapterBatch(this.MaxBatchSize, FTP_FTPS_SFTPNamespace, this.TransportProxy, this);
         }
 
-        #region 00-publish-adapter-06-properties
-
-
         /// <summary>
         /// Builds per-location transfer settings from the send location URI; a new instance is
         /// created on each call, so no settings are shared between locations.
         /// </summary>
         public ConfigProperties CreateProperties(string uri)
         {
-            ConfigProperties properties = new FTP_FTPS_SFTPTransmitProperties(uri);
-            return properties;
+            return new FTP_FTPS_SFTPTransmitProperties(uri);
         }
-        #endregion
 
         /// <summary>
         /// Using the Adapter and Transmit Handler properties bags, this method fills out the default properties for the
