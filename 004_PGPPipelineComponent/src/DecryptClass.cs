@@ -18,37 +18,35 @@ namespace PGP_Pipeline_Component
             
             PGPLib pgp = new PGPLib();
             PGPInspectLib inspector = new PGPInspectLib();
-            Stream strm = strm_BizTalkMsg;
-            MemoryStream decStrm;
-            String decAttribs = String.Empty;
+            MemoryStream signedContent;
 
-            using (strm)
+            using (strm_BizTalkMsg)
             {
-                decStrm = new MemoryStream();
+                signedContent = new MemoryStream();
 
-                if (inspector.IsSignedOnly(strm))
+                if (inspector.IsSignedOnly(strm_BizTalkMsg))
                 {
                     Boolean signVerificationResult = false;
                     using (Stream verif = File.OpenRead(str_PublicKey))
                     {
                         // Verify the signature first (from the original message) to extract the originally signed content. 
-                        // The signed content (decStrm) is needed in order to allow hash verification of the orinal (processed)  message.
-                        strm.Seek(0, SeekOrigin.Begin);
-                        signVerificationResult = pgp.VerifyStream(strm, verif, decStrm);
+                        // The signed content is needed in order to allow hash verification of the orinal (processed)  message.
+                        strm_BizTalkMsg.Seek(0, SeekOrigin.Begin);
+                        signVerificationResult = pgp.VerifyStream(strm_BizTalkMsg, verif, signedContent);
                     }
                     
-                    MemoryStream prec = new MemoryStream();
+                    MemoryStream decrypted = new MemoryStream();
 
                     using (Stream priv = File.OpenRead(str_PrivateKey))
                     {
-                        strm.Seek(0, SeekOrigin.Begin);
+                        strm_BizTalkMsg.Seek(0, SeekOrigin.Begin);
                         // Decrypt the already verified content. 
-                        pgp.DecryptStream(new MemoryStream(decStrm.ToArray()), priv, str_PrivateKeyPassword, prec);
+                        pgp.DecryptStream(new MemoryStream(signedContent.ToArray()), priv, str_PrivateKeyPassword, decrypted);
                     }
 
                     if (signVerificationResult == true)
                     {
-                        return prec;
+                        return decrypted;
                     }
                     else
                     {
@@ -58,12 +56,12 @@ namespace PGP_Pipeline_Component
                 }
                 else
                 {
-                    MemoryStream prec = new MemoryStream();
+                    MemoryStream decrypted = new MemoryStream();
                     using (Stream priv = File.OpenRead(str_PrivateKey))
                     {
-                        strm.Seek(0, SeekOrigin.Begin);
-                        pgp.DecryptStream(strm, priv, str_PrivateKeyPassword, prec);
-                        return prec;
+                        strm_BizTalkMsg.Seek(0, SeekOrigin.Begin);
+                        pgp.DecryptStream(strm_BizTalkMsg, priv, str_PrivateKeyPassword, decrypted);
+                        return decrypted;
                     }
                 }   
             }

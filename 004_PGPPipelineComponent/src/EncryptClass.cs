@@ -12,10 +12,9 @@ namespace PGP_Pipeline_Component {
             Boolean bool_ASCIIArmorFlag, Boolean bool_IntegrityCheckFlag) {
             PGPLib pgp = new PGPLib();
             using Stream pub = File.OpenRead(str_PublicKey);
-            Stream strm = strm_BizTalkMsg;
             MemoryStream encStrm = new MemoryStream();
 
-            pgp.EncryptStream(strm, pub, encStrm, bool_ASCIIArmorFlag, bool_IntegrityCheckFlag);
+            pgp.EncryptStream(strm_BizTalkMsg, pub, encStrm, bool_ASCIIArmorFlag, bool_IntegrityCheckFlag);
 
             return encStrm;
         }
@@ -24,11 +23,10 @@ namespace PGP_Pipeline_Component {
             PGPLib pgp = new PGPLib();
             using Stream pub = File.OpenRead(str_PublicKey);
             using Stream key = File.OpenRead(str_PrivateKey);
-            Stream strm = strm_BizTalkMsg;
 
             string filename = "INPUT.txt";
             MemoryStream output = new MemoryStream();
-            pgp.SignAndEncryptStream(strm, filename, key, str_PassPhrase, pub, output, bool_ASCIIArmorFlag, bool_IntegrityCheckFlag);
+            pgp.SignAndEncryptStream(strm_BizTalkMsg, filename, key, str_PassPhrase, pub, output, bool_ASCIIArmorFlag, bool_IntegrityCheckFlag);
 
             // reset the stream Position
             output = new MemoryStream(output.ToArray());
